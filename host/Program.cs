@@ -42,11 +42,13 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// A press or a tap takes one frame, and one more so that a scene it loads has started.
+	/// A press or a tap takes its frame and the next, where the screen shows what it did; after a
+	/// frame that loads a scene, one more runs so that the new scene has started.
 	/// </summary>
 	private static void Frames (int count) {
-		for (int i = 0; i < count; i++) {
-			Engine.Frame ();
+		bool loaded = false;
+		for (int i = 0; i < count || loaded; i++) {
+			loaded = Engine.Frame ();
 		}
 	}
 

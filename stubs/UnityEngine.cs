@@ -493,7 +493,8 @@ namespace UnityEngine {
 			Input.tapped = true;
 		}
 
-		public static void Frame () {
+		/// <summary>Runs one frame; true when a scene was loaded at its end.</summary>
+		public static bool Frame () {
 			foreach (Behaviour behaviour in Behaviours ()) {
 				if (Runs (behaviour) && !behaviour.started) {
 					behaviour.started = true;
@@ -521,9 +522,11 @@ namespace UnityEngine {
 			}
 			Input.tapped = false;
 			frameCount++;
-			if (nextLevel != null) {
-				Load ();
+			if (nextLevel == null) {
+				return false;
 			}
+			Load ();
+			return true;
 		}
 
 		internal static void Step (Routine routine) {
