@@ -542,7 +542,9 @@ namespace UnityEngine {
 
 		internal static void Awake (GameObject gameObject) {
 			foreach (Behaviour behaviour in gameObject.GetComponents<Behaviour> ()) {
-				Call (behaviour, "Awake");
+				if (Runs (behaviour)) {
+					Call (behaviour, "Awake");
+				}
 			}
 		}
 
