@@ -249,9 +249,9 @@ public class Talk2ButtonsScript : MonoBehaviour {
 					mycharacterID = 0;
 					PlayerPrefs.SetInt ("mycharacterID", mycharacterID);
 					PlayerPrefs.SetInt ("empiricalValue", 0);
-					// myCharacterTimes is capped at 4, so charactersDatas needs at least 5
+					// myCharacterTimes is capped at 3, so charactersDatas needs at least 4
 					// entries.
-					if(myCharacterTimes<4){
+					if(myCharacterTimes<3){
 						myCharacterTimes=myCharacterTimes+1;
 					}
 					PlayerPrefs.SetInt ("myCharacterTimes", myCharacterTimes);
