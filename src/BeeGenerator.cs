@@ -30,7 +30,7 @@ public class BeeGenerator : MonoBehaviour
 		Debug.Log(nowTime.ToBinary().ToString());
 		// DateTime.Now is local time, so its ToBinary value is negative. After Abs, an earlier
 		// time is larger, which is why elapsed time is saved minus now.
-		long nowTimeBinary = Abs(long.Parse(nowTime.ToBinary().ToString()));
+		long nowTimeBinary = Abs(nowTime.ToBinary());
 
 		Debug.Log(nowTimeBinary);
 
@@ -72,7 +72,7 @@ public class BeeGenerator : MonoBehaviour
 
 			Debug.Log(beeMakeCount);
 
-			for(int i = 0; (long)i < beeMakeCount; i++){
+			for(int i = 0; i < beeMakeCount; i++){
 				Create();
 			}
 

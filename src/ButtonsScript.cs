@@ -92,7 +92,7 @@ public class ButtonsScript : MonoBehaviour {
 		characterTable = charactersTable[mycharacterID];
 		// Fill ratio of the bar. Example: 30 of 120 gives 0.25, so the bar is a quarter of its
 		// width.
-		float persent = (float)empiricalValue/float.Parse(characterTable["empiricalValue"].ToString());
+		float persent = empiricalValue/float.Parse(characterTable["empiricalValue"].ToString());
 		hpBar.rectTransform.sizeDelta = new Vector2(defaultHPBarWidth*persent, hpBar.rectTransform.sizeDelta.y);
 	}
 
@@ -382,7 +382,7 @@ public class ButtonsScript : MonoBehaviour {
 		talkText.text = talkTable[talkNum]["talkText"].ToString();
 		SaveTalkLog(talkNum);
 
-		((Animator)bearGameObject.GetComponent<Animator>()).enabled = true;
+		bearGameObject.GetComponent<Animator>().enabled = true;
 		bearGameObject.GetComponent<Animator>().runtimeAnimatorController = talkAnimatorControllers[mycharacterID];
 
 
@@ -416,7 +416,7 @@ public class ButtonsScript : MonoBehaviour {
 		float talkLength = float.Parse(talkTable[0]["talkTimes"].ToString());
 
 		// Share of lines heard. Example: 12 heard of 40 gives 0.3, shown as "30.0%".
-		return (float)talkArray.Length/(float)talkLength;
+		return talkArray.Length/talkLength;
 	}
 	
 	public void GetHachimitsu() {
@@ -449,9 +449,7 @@ public class ButtonsScript : MonoBehaviour {
 
 		// フィード上に表示される文言に設定
 		string text = "壺にハマったクマさんを育てて救え！無料キモかわ育成シミュレーションゲーム\n#ツボくま物語\n";
-		// This assignment is overwritten on the next line.
-		string url = "http://google.com/";
-		url = "https://play.google.com/store/apps/details?id=com.example.honeygame";
+		string url = "https://play.google.com/store/apps/details?id=com.example.honeygame";
 		string texture_url = Application.persistentDataPath + "/screenShot.png";
 
 		SocialConnector.Share (text, url, texture_url);

@@ -37,18 +37,16 @@ public class Compleate : MonoBehaviour {
 
 
 			// 進行度
-			float number = (float)talkCount / (float)talkCountMax;
+			float number = (float)talkCount / talkCountMax;
 
 			// This truncates to one decimal rather than rounding: 37 of 120 is 0.30833, then 308,
 			// then 30.8.
 			int hundred = (int) (number * 1000);
-			number = (float)hundred / 10f;
+			number = hundred / 10f;
 			string str = number.ToString();
 			// Whole numbers print without a point, so ".0" is appended: 50 becomes "50.0".
-			bool point = str.IndexOf('.') == -1;
-			if(point){
+			if(str.IndexOf('.') == -1){
 				str += ".0";
-			}else{
 			}
 			compCount.text = str + "%";
 		}
