@@ -122,15 +122,15 @@ public class AdManager : MonoBehaviour
 	public void ShowWallAd ()
 	{
 		//App promotion wall table
-		APUnityPluginSetting uoPluginSetting = new APUnityPluginSetting ();
-		uoPluginSetting.setParam (APUnityPluginSetting.iOSAppkey, "YOUR_IOS_APP_KEY");
-		uoPluginSetting.setParam (APUnityPluginSetting.onStatusArea, true);
-		uoPluginSetting.setParam (APUnityPluginSetting.orientation, "UIInterfaceOrientationLandscapePortrait");
-		uoPluginSetting.setParam (APUnityPluginSetting.isClose, true);
-		uoPluginSetting.setParam (APUnityPluginSetting.AndroidAppKey, "YOUR_ANDROID_APP_KEY");
+		APUnityPluginSetting pluginSetting = new APUnityPluginSetting ();
+		pluginSetting.setParam (APUnityPluginSetting.iOSAppkey, "YOUR_IOS_APP_KEY");
+		pluginSetting.setParam (APUnityPluginSetting.onStatusArea, true);
+		pluginSetting.setParam (APUnityPluginSetting.orientation, "UIInterfaceOrientationLandscapePortrait");
+		pluginSetting.setParam (APUnityPluginSetting.isClose, true);
+		pluginSetting.setParam (APUnityPluginSetting.AndroidAppKey, "YOUR_ANDROID_APP_KEY");
 
 		//表示
-		APUnityPlugin.ShowAppliPromotionWall (uoPluginSetting);
+		APUnityPlugin.ShowAppliPromotionWall (pluginSetting);
 	}
 	
 	IEnumerator RequestServer ()
@@ -139,10 +139,10 @@ public class AdManager : MonoBehaviour
 		yield return www;
 		
 		JSONObject json = new JSONObject (www.text);
-		int num = (int)(json.GetField ("tsubokuma_monogatari").n);
+		int serverVersion = (int)(json.GetField ("tsubokuma_monogatari").n);
 		// Icon ads are requested only when this build's APP_VERSION is no newer than the number
 		// the server returns.
-		if (APP_VERSION <= num) {
+		if (APP_VERSION <= serverVersion) {
 			RequestIconAd ();
 
 			isEnabledWall = true;
@@ -181,10 +181,10 @@ public class AdManager : MonoBehaviour
 		
 	}
 	
-	public void SetIconAdVisible (bool isVisivle)
+	public void SetIconAdVisible (bool isVisible)
 	{
 		// adViewId stays 0 until RequestIconAd has run.
-		IMobileSdkAdsUnityPlugin.setVisibility (adViewId, isVisivle);
+		IMobileSdkAdsUnityPlugin.setVisibility (adViewId, isVisible);
 	}
 	
 	//AdMOB

@@ -43,11 +43,11 @@ public class BeeGenerator : MonoBehaviour
 
 			long saveBeeGenerateTime = Abs(long.Parse(beeGenerateTime));
 			Debug.Log(saveBeeGenerateTime);
-			long nokori = saveBeeGenerateTime - nowTimeBinary;
-			Debug.Log(nokori);
+			long elapsedTicks = saveBeeGenerateTime - nowTimeBinary;
+			Debug.Log(elapsedTicks);
 			// 10,000,000 ticks make one second. With 90 s elapsed and waitingTime 2, that gives 45
 			// bees.
-			long beeMakeCount = nokori/10000000;
+			long beeMakeCount = elapsedTicks/10000000;
 			Debug.Log(beeMakeCount);
 
 			// 待ち時間を超えたら待ち時間ごとに一回

@@ -45,27 +45,27 @@ public class ButtonsScript : MonoBehaviour {
 	//CSV読み込み処理
 	private	Hashtable[] LoadCSV(TextAsset csvText) {
 		Hashtable[] returnTable = new Hashtable[1];
-		String[] getKeys  = new String[1];
+		String[] keys  = new String[1];
 
 		// A "%" before a CRLF marks a line end and is turned into a plain newline. Other CRLF
 		// lines keep a trailing \r.
-		String[] strArrY  = csvText.text.Replace("%\r\n", "\n").Split(new char[] {'\n'});
-		strArrY.Select((value, index) => new {value, index}).ToList().ForEach(m => {
+		String[] lines  = csvText.text.Replace("%\r\n", "\n").Split(new char[] {'\n'});
+		lines.Select((value, index) => new {value, index}).ToList().ForEach(m => {
 
-			String[] strArrX  = m.value.Split(new char[] {','});
+			String[] values  = m.value.Split(new char[] {','});
 			if(m.index == 0){
-				getKeys = strArrX;
-				returnTable = new Hashtable[strArrY.Length-1];
+				keys = values;
+				returnTable = new Hashtable[lines.Length-1];
 			}else{
 
-				Hashtable commandArray = new Hashtable();
-				strArrX.Select((value, index) => new {value, index}).ToList().ForEach(n => {
+				Hashtable row = new Hashtable();
+				values.Select((value, index) => new {value, index}).ToList().ForEach(n => {
 					// A row with more fields than the header throws here, and a duplicate header
 					// key throws on Add.
-					commandArray.Add(getKeys[n.index],n.value);
+					row.Add(keys[n.index],n.value);
 
 				});
-				returnTable[m.index-1] = commandArray;
+				returnTable[m.index-1] = row;
 			}
 
 		});

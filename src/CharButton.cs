@@ -43,10 +43,10 @@ public class CharButton : MonoBehaviour {
 	void Start () {
 
 		// populate UI array 
-		Button[] cb = new Button[] {charButton01, charButton02, charButton03, charButton04, charButton05, charButton06, charButton07, charButton08, charButton09};
+		Button[] charButtons = new Button[] {charButton01, charButton02, charButton03, charButton04, charButton05, charButton06, charButton07, charButton08, charButton09};
 
 		// populate image array
-		Sprite[] cs = new Sprite[] {spriteChar01, spriteChar02, spriteChar03, spriteChar04, spriteChar05, spriteChar06, spriteChar07, spriteChar08, spriteChar09};
+		Sprite[] charSprites = new Sprite[] {spriteChar01, spriteChar02, spriteChar03, spriteChar04, spriteChar05, spriteChar06, spriteChar07, spriteChar08, spriteChar09};
 
 
 		// Both default to 0 when nothing is saved, which unlocks only the first character.
@@ -61,7 +61,7 @@ public class CharButton : MonoBehaviour {
 				// only indices up to mycharacterID. For example, ID 3 with times 0 unlocks 0 to 3.
 				if(myCharacterTimes > 0 || i <= mycharacterID ){
 					// setting character sprite
-					cb[i].image.sprite = cs[i];
+					charButtons[i].image.sprite = charSprites[i];
 					useChar[i] = true;
 				}
 			// 残りのキャラクターを設定
@@ -70,7 +70,7 @@ public class CharButton : MonoBehaviour {
 				// checks below can add more.
 				if(i <= mycharacterID ){
 					// setting character sprite
-					cb[i].image.sprite = cs[i];
+					charButtons[i].image.sprite = charSprites[i];
 					useChar[i] = true;
 				}
 			}
@@ -78,19 +78,19 @@ public class CharButton : MonoBehaviour {
 		// 未開放キャラは変更しない
 		if(myCharacterTimes > 0){
 			// setting character sprite
-			cb[6].image.sprite = cs[6];
+			charButtons[6].image.sprite = charSprites[6];
 			// myCharacterTimes unlocks one of 6 to 8 per count: 1 gives 6, 2 adds 7, 3 or more
 			// adds 8. This adds to the ID rule above and never takes away.
 			useChar[6] = true;
 		}
 		if(myCharacterTimes > 1){
 			// setting character sprite
-			cb[7].image.sprite = cs[7];
+			charButtons[7].image.sprite = charSprites[7];
 			useChar[7] = true;
 		}
 		if(myCharacterTimes > 2){
 			// setting character sprite
-			cb[8].image.sprite = cs[8];
+			charButtons[8].image.sprite = charSprites[8];
 			useChar[8] = true;
 		}
 

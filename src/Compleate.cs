@@ -41,8 +41,8 @@ public class Compleate : MonoBehaviour {
 
 			// This truncates to one decimal rather than rounding: 37 of 120 is 0.30833, then 308,
 			// then 30.8.
-			int hundred = (int) (number * 1000);
-			number = hundred / 10f;
+			int perMille = (int) (number * 1000);
+			number = perMille / 10f;
 			string str = number.ToString();
 			// Whole numbers print without a point, so ".0" is appended: 50 becomes "50.0".
 			if(str.IndexOf('.') == -1){

@@ -330,14 +330,14 @@ public class Talk2ButtonsScript : MonoBehaviour {
 		// Each bear keeps its own list of distinct line indices heard. talkCount rises only for a
 		// line that has not been heard before.
 		int[] playedTalk = PlayerPrefsX.GetIntArray ("talk" + mycharacterID);
-		int chosenNum = Array.IndexOf (playedTalk, serifNum);
-		if (chosenNum == -1) {
+		int serifIndex = Array.IndexOf (playedTalk, serifNum);
+		if (serifIndex == -1) {
 			Array.Resize (ref playedTalk, playedTalk.Length + 1);
 			playedTalk [playedTalk.Length - 1] = serifNum;
 			PlayerPrefsX.SetIntArray ("talk" + mycharacterID, playedTalk);
-			int ct = PlayerPrefs.GetInt ("talkCount");
-			PlayerPrefs.SetInt ("talkCount", ct + 1);
-			Debug.Log ("talkcount" + ct);
+			int talkCount = PlayerPrefs.GetInt ("talkCount");
+			PlayerPrefs.SetInt ("talkCount", talkCount + 1);
+			Debug.Log ("talkcount" + talkCount);
 
 		}
 		Debug.Log ("TalkPersent:" + TalkPersent ());
@@ -384,7 +384,7 @@ public class Talk2ButtonsScript : MonoBehaviour {
 	private Hashtable[] LoadCSV (TextAsset csvText)
 	{
 		Hashtable[] csvTable = new Hashtable[1];
-		string[] csvArray = new string[1];
+		string[] keys = new string[1];
 
 		// Strips a trailing % before CRLF. Other lines keep any \r, so the value in the last
 		// column may end with \r.
@@ -395,7 +395,7 @@ public class Talk2ButtonsScript : MonoBehaviour {
 
 			if (x.index == 0) {
 		//最初の行は名前になるので取っておく
-				csvArray = values;
+				keys = values;
 		//ハッシュテーブルを一行分にリサイズ
 				csvTable = new Hashtable[lines.Length - 1];
 			} else {
@@ -404,7 +404,7 @@ public class Talk2ButtonsScript : MonoBehaviour {
 				foreach (var y in values.Select((value, index) => new {value, index})) {
 					// A row with more fields than the header throws IndexOutOfRange. A trailing
 					// empty line still produces a one-entry row.
-					ht.Add (csvArray [y.index], y.value);
+					ht.Add (keys [y.index], y.value);
 				}
 				csvTable [x.index - 1] = ht;
 			}

@@ -93,14 +93,14 @@ public class TalkButtonsScript : MonoBehaviour {
 	private void SaveTalkLog (int serifNum)
 	{
 		int[] playedTalk = PlayerPrefsX.GetIntArray ("talk" + mycharacterID);
-		int chosenNum = Array.IndexOf (playedTalk, serifNum);
-		if (chosenNum == -1) {
+		int serifIndex = Array.IndexOf (playedTalk, serifNum);
+		if (serifIndex == -1) {
 			Array.Resize (ref playedTalk, playedTalk.Length + 1);
 			playedTalk [playedTalk.Length - 1] = serifNum;
 			PlayerPrefsX.SetIntArray ("talk" + mycharacterID, playedTalk);
-			int ct = PlayerPrefs.GetInt ("talkCount");
-			PlayerPrefs.SetInt ("talkCount", ct + 1);
-			Debug.Log ("length" + ct);
+			int talkCount = PlayerPrefs.GetInt ("talkCount");
+			PlayerPrefs.SetInt ("talkCount", talkCount + 1);
+			Debug.Log ("length" + talkCount);
 
 		
 		}
@@ -146,7 +146,7 @@ public class TalkButtonsScript : MonoBehaviour {
 	private Hashtable[] LoadCSV (TextAsset csvText)
 	{
 		Hashtable[] csvTable = new Hashtable[1];
-		string[] csvArray = new string[1];
+		string[] keys = new string[1];
 
 		// Same parsing as the main screen: the header row is the keys, and each later row is one
 		// Hashtable.
@@ -157,14 +157,14 @@ public class TalkButtonsScript : MonoBehaviour {
 
 			if (x.index == 0) {
 		//最初の行は名前になるので取っておく
-				csvArray = values;
+				keys = values;
 		//ハッシュテーブルを一行分にリサイズ
 				csvTable = new Hashtable[lines.Length - 1];
 			} else {
 		//それ以外の行はハッシュテーブルに格納する
 				Hashtable ht = new Hashtable ();
 				foreach (var y in values.Select((value, index) => new {value, index})) {
-					ht.Add (csvArray [y.index], y.value);
+					ht.Add (keys [y.index], y.value);
 				}
 				csvTable [x.index - 1] = ht;
 			}
